@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Shows a gem pack's amount and price. Both components are fetched from this same GameObject, so
+/// it must carry SoundEffectManager and ShopContainer.
+/// </summary>
+public class ItemIAP : MonoBehaviour
+{
+    SoundEffectManager soundEffectConstructor;
+    ShopContainer shopContainerConstructor;
+    public float numberOfPack;
+    public float numberOfPrice;
+    public Image iconOfPack;
+    public Text txtDisplayNumber;
+    public Text txtDisplayPrice;
+    // Start is called before the first frame update
+    void Start()
+    {
+        soundEffectConstructor = gameObject.GetComponent<SoundEffectManager>();
+        shopContainerConstructor = gameObject.GetComponent<ShopContainer>();
+        txtDisplayNumber.text = numberOfPack.ToString();
+        // The price is shown as the float followed by "$", with no currency formatting.
+        txtDisplayPrice.text = numberOfPrice + "$";
+    }
+    public void PurchesPack()
+    {
+        shopContainerConstructor.DisplayGemCollected();
+        soundEffectConstructor.PlaySoundEffect(4, 0, 0.5f);
+    }
+}
