@@ -1,8 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
-/// Shows a gem pack's amount and price. Both components are fetched from this same GameObject, so
-/// it must carry SoundEffectManager and ShopContainer.
+/// Shows a gem pack's amount and price.
 /// </summary>
 public class ItemIAP : MonoBehaviour
 {
@@ -16,8 +15,8 @@ public class ItemIAP : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        soundEffectConstructor = gameObject.GetComponent<SoundEffectManager>();
-        shopContainerConstructor = gameObject.GetComponent<ShopContainer>();
+        soundEffectConstructor = SoundEffectManager.Instance;
+        shopContainerConstructor = ShopContainer.Instance;
         txtDisplayNumber.text = numberOfPack.ToString();
         // The price is shown as the float followed by "$", with no currency formatting.
         txtDisplayPrice.text = numberOfPrice + "$";

@@ -79,6 +79,7 @@ public class PlayerBaseManager : MonoBehaviour
     void Start()
     {
         GenericDelegate<GameMatchEventState.GAMEMATCH_STATE>.EventDelegate += ResetTutorial;
+        GenericDelegate<GameMatchEventState.GAMEMATCH_STATE>.EventDelegate += UnlockNextLevel;
     }
 
     /// <summary>
@@ -96,9 +97,23 @@ public class PlayerBaseManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Winning the newest open level opens the next one, up to the last index 44.
+    /// </summary>
+    private void UnlockNextLevel(GameMatchEventState.GAMEMATCH_STATE eventparam)
+    {
+        if (eventparam == GameMatchEventState.GAMEMATCH_STATE.GAMEWIN && playerInfo.levelSelected == playerInfo.levelUnlocked && playerInfo.levelUnlocked < 44)
+        {
+            playerInfo.levelUnlocked += 1;
+            SaveData();
+            FBManager.Instance.FbLogLevelUnLocked(playerInfo.levelUnlocked.ToString());
+        }
+    }
+
     private void OnDestroy()
     {
         GenericDelegate<GameMatchEventState.GAMEMATCH_STATE>.EventDelegate -= ResetTutorial;
+        GenericDelegate<GameMatchEventState.GAMEMATCH_STATE>.EventDelegate -= UnlockNextLevel;
     }
 
     public void SaveData()

@@ -33,7 +33,7 @@ public class SoundEffectManager : MonoBehaviour {
 	/// groupsound and clipsound are raw array indexes; the checks cover empty arrays and null clips
 	/// but not an index beyond the end.
 	/// </summary>
-	public void PlaySoundEffect(int groupsound ,int clipsound, float volumesound){
+	public void PlaySoundEffect(int groupsound ,int clipsound, float volumesound = 0.5f){
 		// Effects are skipped entirely when off, not only muted.
 		if(PlayerBaseManager.Instance.playerInfo.isOnEffectSound){
 			if(soundGroup.Length >0 && soundGroup[groupsound].SoundFileFile.Length > 0 && soundGroup[groupsound].SoundFileFile[clipsound].soundClip != null){

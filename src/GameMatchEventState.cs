@@ -1,0 +1,12 @@
+public class GameMatchEventState
+{
+    public enum GAMEMATCH_STATE
+    {
+        GAMEOVER,
+        GAMEWIN,
+        GAMEPAUSE,
+        SWAPCHARACTER,
+        REBORNCHARACTER,
+        GAMENEWLEVEL
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Scene names in build order.
+/// </summary>
+public enum SCENE
+{
+    INTRO,
+    SELECTSTAGE,
+    GAME
+}

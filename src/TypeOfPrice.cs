@@ -1,0 +1,5 @@
+public enum TypeOfPrice
+{
+    Gold,
+    IAP
+}
