@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -29,7 +30,7 @@ public static class Program
     /// </summary>
     public static void Run(string line)
     {
-        var words = line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var words = Regex.Replace(line, @"(^|\s)#.*", "").Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
         if (words.Length == 1 && words[0] == "show")
         {

@@ -173,7 +173,7 @@ public static class Scenes
                 var capacity = level.AddComponent<LevelCapacity>();
                 capacity.idMCFirst = i == 1 ? 2 : i == 2 ? 1 : 0;
                 capacity.keyNumberNeed = 2;
-                capacity.minPosition = new Vector2(2, 0);
+                capacity.minPosition = new Vector2(-5, -2);
                 capacity.maxPosition = new Vector2(40, 4);
                 capacity.gemPackage = Panel("GemPackage", level.transform);
                 var hero = Go("Hero", level.transform).AddComponent<MCController>();
