@@ -113,7 +113,7 @@ namespace UnityEngine
         public static Camera main => Object.FindObjectOfType<Camera>();
     }
 
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum RigidbodyType2D { Dynamic, Static }
 
     public class Rigidbody2D : Component
     {
