@@ -96,7 +96,8 @@ public static class Program
                 Picture(g.GetComponent<Image>()),
                 g.GetComponent<Button>()?.interactable == false ? "disabled" : null,
                 g.GetComponent<MCController>() != null ? "at " + g.transform.position + " scale " + g.transform.localScale : null,
-                g.GetComponent<Camera>() is Camera camera ? "at " + g.transform.position + " size " + camera.orthographicSize.ToString("0.##") : null
+                g.GetComponent<Camera>() is Camera camera ? "at " + g.transform.position + " size " + camera.orthographicSize.ToString("0.##") : null,
+                g.GetComponent<MeshRenderer>() is MeshRenderer background ? "offset " + background.material.mainTextureOffset.x.ToString("0.##") : null
             }.Where(p => !string.IsNullOrEmpty(p)).Select(p => p.Trim().Length == 0 ? "\"" + p + "\"" : p);
             if (parts.Any()) Console.WriteLine(Path(g.transform) + ": " + string.Join(" ", parts));
         }

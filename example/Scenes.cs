@@ -101,6 +101,7 @@ public static class Scenes
         var follow = camera.AddComponent<CameraFollow>();
         follow.minSize = 5;
         follow.maxSize = 8;
+        follow.speedFollow = 2;
         var background = Go("Background", null);
         background.AddComponent<MeshRenderer>();
         background.AddComponent<QuadLayer>().speedFollow = 50;

@@ -109,8 +109,8 @@ public class CameraFollow : SpecialComponentBase {
     IEnumerator MakeEventPosition()
     {
         yield return new WaitForSeconds(1);
-        // Invoke throws when no listener is subscribed to EventPosition.
-        EventPosition.Invoke(transform.position);
+        if (EventPosition != null)
+            EventPosition.Invoke(transform.position);
     }
     #endregion
    

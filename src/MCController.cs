@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The hero inside each level prefab: moves by GameController's input, jumps and falls back to its
-/// ground, and answers the skill and revive events.
+/// ground, draws the camera after it, and answers the skill and revive events.
 /// </summary>
 public class MCController : MonoBehaviour
 {
@@ -49,6 +49,10 @@ public class MCController : MonoBehaviour
         }
         transform.position = position;
         GameMatchManager.Instance.mcLocal = position;
+        // The camera's body follows the hero at speedFollow; CameraFollow keeps it inside the bounds.
+        Vector3 cameraPosition = CameraFollow.Instance.transform.position;
+        CameraFollow.Instance.GetComponent<Rigidbody2D>().velocity = new Vector2((position.x - cameraPosition.x) * CameraFollow.Instance.speedFollow,
+            (position.y - cameraPosition.y) * CameraFollow.Instance.speedFollow);
         if (!skin.activeSelf && GameController.Instance.timeInvisibleCooldown <= 0)
         {
             skin.SetActive(true);

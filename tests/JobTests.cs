@@ -448,9 +448,17 @@ public class JobTests
         Play.Do(Enumerable.Repeat("MainCamera MinusSizeView", 200).ToArray());
         Assert.InRange(camera.orthographicSize, 4.97f, 5f);
 
-        camera.transform.position = new Vector3(100, 10, -10);
-        Play.Do("wait 0.1");
-        Assert.Equal(new Vector3(40, 4, -10), camera.transform.position);
+        Play.Do("press JoyStick 50", "wait 3");
+        Assert.InRange(camera.transform.position.x, 12, 15);
+        Assert.True(Play.Get<MeshRenderer>("Background").material.mainTextureOffset.x > 0);
+        Play.Do("GameMatchStateControl MakeGameOver");
+        var frozen = camera.transform.position;
+        Play.Do("wait 1");
+        Assert.Equal(frozen, camera.transform.position);
+        Play.Do("Match RebornWithVideo", "wait 3");
+        Assert.InRange(camera.transform.position.x, 0, 0.1f);
+        Play.Do("press JoyStick 50", "wait 9");
+        Assert.Equal(new Vector3(40, 0, -10), camera.transform.position);
         Assert.Equal(2f, Play.Get<MeshRenderer>("Background").material.mainTextureOffset.x, 3);
     }
 

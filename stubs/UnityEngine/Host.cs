@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's player loop, plus the host API that the example and the tests
-// use in the engine's place: scenes registered in build order, frames stepped on a fixed time step.
+// Stand-in for the Unity engine's player loop and its 2D physics step (velocity only), plus the
+// host API that the example and the tests use in the engine's place: scenes registered in build
+// order, frames stepped on a fixed time step.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,7 +51,7 @@ namespace UnityEngine
         internal static void RequestScene(string name) => pendingScene = name;
         internal static string SceneName(int buildIndex) => scenes[buildIndex].name;
 
-        /// <summary>One frame: Start where due, Update, coroutines and invokes, then destroys and a scene load.</summary>
+        /// <summary>One frame: Start where due, physics, Update, coroutines and invokes, then destroys and a scene load.</summary>
         public static void Frame()
         {
             frame++;
@@ -62,6 +63,13 @@ namespace UnityEngine
                 if (!Running(b)) continue;
                 b.started = true;
                 Send(b, "Start");
+            }
+            // Physics before the scripts' Update: a Dynamic body moves by its velocity; no gravity, no collisions.
+            foreach (var body in Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody2D>()))
+            {
+                if (body.bodyType != RigidbodyType2D.Dynamic) continue;
+                body.transform.position.x += body.velocity.x * Time.deltaTime;
+                body.transform.position.y += body.velocity.y * Time.deltaTime;
             }
             foreach (var b in behaviours.Where(b => b.started && Running(b))) Send(b, "Update");
             foreach (var t in timers.Where(t => t.frame < frame && t.due <= clock + 1e-4).ToList())
