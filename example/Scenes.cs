@@ -235,7 +235,7 @@ public static class Scenes
 
         var player = data.AddComponent<PlayerBaseManager>();
         player.playerInfo = new PlayerDB { isOnBackgroundSound = true, isOnEffectSound = true };
-        player.tutorials = Enumerable.Range(0, 10).Select(i => i >= 8 ? TutorialState.Block : TutorialState.None).ToArray();
+        player.tutorials = new TutorialState[10];
         player.tempInfo = new PlayerDBTemp();
         data.AddComponent<AchievementBaseManager>().achievementInfo = new AchievementDB();
 

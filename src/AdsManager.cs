@@ -278,6 +278,7 @@ public class AdsManager : MonoBehaviour {
                 PlayerBaseManager.Instance.SaveData();
                 Time.timeScale = 1;
                 ShopContainer.Instance.DisplayGemCollected();
+                TextFieldGem.Instance.DisplayGemCollected();
                 FBManager.Instance.FbWatchingVideoFollow("Play_Video_Get_Gem");
                 break;
             case 2://Reborn
@@ -285,7 +286,7 @@ public class AdsManager : MonoBehaviour {
                 // Keep the physics step at 0.02 s scaled by timeScale; with timeScale 1 this is
                 // 0.02.
                 Time.fixedDeltaTime = 0.02f * Time.timeScale;
-                GameMatchManager.Instance.RebornCharacter(0);
+                GameMatchManager.Instance.RebornWithVideo();
 
                 break;
             case 3://x2 Gem

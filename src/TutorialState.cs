@@ -1,10 +1,10 @@
 /// <summary>
-/// None is the reset value; Block means not yet shown.
+/// None, the reset value, is the "not yet shown" state; Block is the same value.
 /// </summary>
 public enum TutorialState
 {
     None,
-    Block,
+    Block = None,
     InProcess,
     Done
 }

@@ -205,9 +205,13 @@ public class JobTests
         Assert.False(Play.Shown("RevivePopup"));
         Assert.Equal(0, GameController.Instance.timeInvisibleCooldown);
         Assert.Equal(GameMatchManager.Instance.rebornLocal.x, Play.Hero.x);
+        Assert.Contains("fb: event 17_Revive_gem_level_5", Play.Printed());
 
         Play.Do("GameMatchStateControl MakeGameOver", "wait 2.1", "Data PushTypeVideo 2", "wait 0.1");
-        Assert.Contains("ads: rewarded video played", Play.Printed());
+        string printed = Play.Printed();
+        Assert.Contains("ads: rewarded video played", printed);
+        Assert.Contains("fb: event 17_Revive_video_level_5", printed);
+        Assert.DoesNotContain("17_Revive_gem", printed);
         Assert.False(Play.Shown("ReviveDialog"));
         Assert.False(Play.Shown("ControlBlocker"));
     }
@@ -300,6 +304,10 @@ public class JobTests
         Assert.Equal(" ", Play.Text("TutorialText"));
         Assert.False(Play.Shown("KeyIcon"));
         Assert.Equal(TutorialState.Done, PlayerBaseManager.Instance.tutorials[3]);
+
+        Play.Level(2);
+        Play.Do("Match GoToNextLevel", "wait 2.6", "Avatar1 PressDown", "press JoyStick 50", "wait 1.2");
+        Assert.Equal("Press to jump", Play.Text("TutorialText"));
     }
 
     [Fact]
@@ -323,6 +331,7 @@ public class JobTests
 
         Play.Do("WatchVideo PushTypeVideo 1");
         Assert.Equal("100", Play.Text("ShopGem"));
+        Assert.Equal("100", Play.Text("GemCounter"));
         Play.Do("CharacterTile#2 InteractiveWithButton");
         Assert.Equal("50", Play.Text("ShopGem"));
         Assert.Equal("50", Play.Text("GemCounter"));
