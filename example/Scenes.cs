@@ -110,7 +110,6 @@ public static class Scenes
         var match = Go("Match", hud.transform).AddComponent<GameMatchManager>();
         match.txtKeyCollected = Txt("KeyText", hud.transform);
         match.txtGemCollected = Txt("GemText", hud.transform);
-        match.txtRebornGemNotify = Txt("ReviveGemText", hud.transform);
         Levels();
 
         var controller = Go("Controller", null).AddComponent<GameController>();
@@ -141,6 +140,7 @@ public static class Scenes
         results.scene_transporter = data.GetComponent<SceneTransporter>();
         results.tutorialReborn = Panel("ReviveTutorial", null);
         results.gameRebornDialog = Panel("ReviveDialog", null);
+        match.txtRebornGemNotify = Txt("ReviveGemText", results.gameRebornDialog.transform);
         Set(results.gameRebornDialog.AddComponent<GameRebornPopup>(), "btn_not_reborn", Btn("NoThanks", results.gameRebornDialog.transform));
         results.gameOverDialog = Panel("GameOverDialog", null);
         results.gameRattingDialog = Panel("RatingDialog", null);

@@ -207,8 +207,9 @@ public class JobTests
         Assert.Equal(GameMatchManager.Instance.rebornLocal.x, Play.Hero.x);
         Assert.Contains("fb: event 17_Revive_gem_level_5", Play.Printed());
 
-        Play.Do("GameMatchStateControl MakeGameOver", "wait 2.1", "Data PushTypeVideo 2", "wait 0.1");
+        Play.Do("GameMatchStateControl MakeGameOver", "wait 2.1", "Match RebornCharacter 50", "Data PushTypeVideo 2", "wait 0.1", "show");
         string printed = Play.Printed();
+        Assert.DoesNotContain("So sorry", printed);
         Assert.Contains("ads: rewarded video played", printed);
         Assert.Contains("fb: event 17_Revive_video_level_5", printed);
         Assert.DoesNotContain("17_Revive_gem", printed);
