@@ -311,6 +311,7 @@ public class GameController : SpecialComponentBase
                 isPushing = false;
                 isHang = false;
                 isSwim = false;
+                isCling = false;
                 isGravityNegative = false;
                 break;
             default:

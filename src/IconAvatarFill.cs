@@ -12,12 +12,14 @@ public class IconAvatarFill : SpecialComponentBase {
 	}
 
     /// <summary>
-    /// Reads the fill from iconFillValue, which only ResetFillValue changes, so after a reset it
-    /// stays at 0.
+    /// fillAmount goes from 0 to 1 as iconFillValue climbs back to timeCooldown after
+    /// ResetFillValue.
     /// </summary>
     protected override void OnPlaying()
     {
         iconAvatar.fillAmount = iconFillValue / timeCooldown;
+        if (iconFillValue < timeCooldown)
+            iconFillValue += Time.deltaTime;
     }
     public void ResetFillValue(){
 		iconFillValue = 0;

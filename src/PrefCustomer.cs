@@ -24,7 +24,7 @@ public class PrefCustomer : SpecialComponentBase {
 			localVersion = PlayerPrefs.GetInt("prefs_version");
 		}
 		//delete old prefs if old prefs found, set new prefs version
-		if (localVersion == 0) {
+		if (localVersion == 0 || localVersion < prefs_version) {
 			Debug.Log("reset data");
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetInt("prefs_version", prefs_version);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -35,6 +36,16 @@ public class JobTests
         var group = CharacterBaseManager.Instance.characterPref.charactersGroup[0];
         Assert.True(group.characters[1].isUnlocked);
         Assert.Equal(1, group.idCharacterEquipted);
+
+        // An update with a higher prefs_version resets the older prefs.
+        var update = new GameObject("Update");
+        update.SetActive(false);
+        var prefs = update.AddComponent<PrefCustomer>();
+        typeof(PrefCustomer).GetField("prefs_version", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(prefs, 2);
+        prefs.playerPrefKey = "player";
+        update.SetActive(true);
+        Assert.Equal(2, PlayerPrefs.GetInt("prefs_version"));
+        Assert.False(PlayerPrefs.HasKey("character"));
         File.Delete(file);
     }
 
@@ -139,7 +150,7 @@ public class JobTests
         Assert.False(Play.Enabled("Avatar0"));
         Assert.False(Play.Enabled("BtnPause"));
         Play.Printed();
-        Play.Do("Avatar1 PressDown", "wait 0.1");
+        Play.Do("Avatar1 PressDown", "Avatar1 ResetFillValue", "wait 0.1");
         Assert.Equal(1, GameMatchManager.Instance.idCharacterTypeActive);
         Assert.Contains("sound: swap 0.5", Play.Printed());
         Assert.Equal(TutorialState.Done, PlayerBaseManager.Instance.tutorials[6]);
@@ -149,6 +160,7 @@ public class JobTests
         Play.Do("wait 3");
         Assert.False(Play.Enabled("Avatar1"));
         Assert.True(Play.Enabled("Avatar0"));
+        Assert.True(Play.Child("Avatar1", "AvatarBack").GetComponent<Image>().fillAmount > 0.99f);
     }
 
     [Fact]
