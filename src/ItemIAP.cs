@@ -5,8 +5,8 @@ using UnityEngine.UI;
 /// </summary>
 public class ItemIAP : MonoBehaviour
 {
-    SoundEffectManager soundEffectConstructor;
-    ShopContainer shopContainerConstructor;
+    SoundEffectManager soundEffectManager;
+    ShopContainer shopContainer;
     public float numberOfPack;
     public float numberOfPrice;
     public Image iconOfPack;
@@ -15,15 +15,15 @@ public class ItemIAP : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        soundEffectConstructor = SoundEffectManager.Instance;
-        shopContainerConstructor = ShopContainer.Instance;
+        soundEffectManager = SoundEffectManager.Instance;
+        shopContainer = ShopContainer.Instance;
         txtDisplayNumber.text = numberOfPack.ToString();
         // The price is shown as the float followed by "$", with no currency formatting.
         txtDisplayPrice.text = numberOfPrice + "$";
     }
     public void PurchesPack()
     {
-        shopContainerConstructor.DisplayGemCollected();
-        soundEffectConstructor.PlaySoundEffect(4, 0, 0.5f);
+        shopContainer.DisplayGemCollected();
+        soundEffectManager.PlaySoundEffect(4, 0, 0.5f);
     }
 }
