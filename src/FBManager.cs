@@ -122,7 +122,7 @@ public class FBManager : MonoBehaviour
     public void LogWinLevel()
     {
         // Play time is sent as the event value.
-        FB.LogAppEvent("17_Level_Win_" + PlayerBaseManager.Instance.playerInfo.levelSelected, (float?)GameMatchManager.Instance.PlayTime);
+        FB.LogAppEvent("17_Level_Win_" + PlayerBaseManager.Instance.playerInfo.levelSelected, GameMatchManager.Instance.PlayTime);
     }
     public void LogLoseLevel()
     {

@@ -24,7 +24,6 @@ public static class GenericXMLSerializer<T> where T : class
         // null.
         string data = PlayerPrefs.GetString(prefKeyParam);
         StringReader stringReader = new StringReader(data);
-        var dataObj = (T)xmlSerializer.Deserialize(stringReader) as T;
-        return (T)System.Convert.ChangeType(dataObj, typeof(T));
+        return (T)xmlSerializer.Deserialize(stringReader);
     }
 }
