@@ -43,7 +43,7 @@ public class ButtonLevel : MonoBehaviour
         PlayerBaseManager.Instance.playerInfo.levelSelected = idButton;
         PlayerBaseManager.Instance.SaveData();
         LoadingScene.Instance.ActiveLoadingUI();
-        SoundEffectManager.Instance.PlaySoundEffect(4, 0, 0.5f);
+        SoundEffectManager.Instance.PlaySoundEffect((int)SoundEffectEnums.SOUND.UI, (int)SoundEffectEnums.EFFECT_UI.BTN_CLICK, 0.5f);
         Time.timeScale = 1;
         FBManager.Instance.FbLogLevelSelected(PlayerBaseManager.Instance.playerInfo.levelSelected.ToString());
     }

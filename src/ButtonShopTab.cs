@@ -57,7 +57,7 @@ public class ButtonShopTab : MonoBehaviour
             // Moves the blocker over the active tab so the same tab can't be pressed again.
             buttonBlocker.transform.position = this.transform.position;
         }
-        SoundEffectManager.Instance.PlaySoundEffect(4, 0, 0.5f);
+        SoundEffectManager.Instance.PlaySoundEffect((int)SoundEffectEnums.SOUND.UI, (int)SoundEffectEnums.EFFECT_UI.BTN_CLICK, 0.5f);
     }
 
 }

@@ -49,7 +49,7 @@ public class ItemCharacter : MonoBehaviour {
             }
             
             if (CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].characters[idButton].isUnlocked) {
-                iconOfPrice.color = new Color(0f, 0f, 0f, 0f);
+                iconOfPrice.color = Color.clear;
                 // Equip state is shown only when the group's stored idCharacterType equals its own
                 // index; otherwise an unlocked tile keeps whatever blocker and text it had in the
                 // scene.
@@ -66,7 +66,7 @@ public class ItemCharacter : MonoBehaviour {
                     else {
                         buttonBlocker.SetActive(false);
                         statusOfPrice.text = "Unlocked";
-                        iconEquipted.color = new Color(0f, 0f, 0f, 0f);
+                        iconEquipted.color = Color.clear;
                     }
                 }
             }
@@ -75,7 +75,7 @@ public class ItemCharacter : MonoBehaviour {
                 statusOfPrice.text = CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].characters[idButton].numberOfPrice.ToString();
 
                 iconOfPrice.color = new Color(255f, 255f, 255f, 255f);
-                iconEquipted.color = new Color(0f, 0f, 0f, 0f);
+                iconEquipted.color = Color.clear;
 
                 if (CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].characters[idButton].moneyType ==
                 TypeOfPrice.Gold) {
@@ -91,7 +91,7 @@ public class ItemCharacter : MonoBehaviour {
     }
 
     public void InteractiveWithButton() {
-            SoundEffectManager.Instance.PlaySoundEffect(4, 0, 0.5f);
+            SoundEffectManager.Instance.PlaySoundEffect((int)SoundEffectEnums.SOUND.UI, (int)SoundEffectEnums.EFFECT_UI.BTN_CLICK, 0.5f);
             if (CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].characters.Length > 0 
             && (CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].characters[idButton] != null)) {
             
@@ -162,7 +162,7 @@ public class ItemCharacter : MonoBehaviour {
         }
 
         CharacterBaseManager.Instance.SaveData();
-        SoundEffectManager.Instance.PlaySoundEffect(4, 0, 0.2f);
+        SoundEffectManager.Instance.PlaySoundEffect((int)SoundEffectEnums.SOUND.UI, (int)SoundEffectEnums.EFFECT_UI.BTN_CLICK, 0.2f);
     }
 
     void DisplayAfterEquipt(int idCharacterTypeParam, int idButtonParam) {
@@ -178,7 +178,7 @@ public class ItemCharacter : MonoBehaviour {
                 else {
                     buttonBlocker.SetActive(false);
                     statusOfPrice.text = "Unlocked";
-                    iconEquipted.color = new Color(0f, 0f, 0f, 0f);
+                    iconEquipted.color = Color.clear;
                 }
             }
         }

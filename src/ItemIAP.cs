@@ -24,6 +24,6 @@ public class ItemIAP : MonoBehaviour
     public void PurchesPack()
     {
         shopContainer.DisplayGemCollected();
-        soundEffectManager.PlaySoundEffect(4, 0, 0.5f);
+        soundEffectManager.PlaySoundEffect((int)SoundEffectEnums.SOUND.UI, (int)SoundEffectEnums.EFFECT_UI.BTN_CLICK, 0.5f);
     }
 }

@@ -56,7 +56,7 @@ public class MenuUIController : MonoBehaviour
     }
     private void PlayClickSound()
     {
-        SoundEffectManager.Instance.PlaySoundEffect(4, 0, 0.5f);
+        SoundEffectManager.Instance.PlaySoundEffect((int)SoundEffectEnums.SOUND.UI, (int)SoundEffectEnums.EFFECT_UI.BTN_CLICK, 0.5f);
     }
 
 }

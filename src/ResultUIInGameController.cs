@@ -140,7 +140,7 @@ public class ResultUIInGameController : MonoBehaviour
                 AchievementBaseManager.Instance.BonusArchievermentEffort(1);
                 AchievementBaseManager.Instance.SaveData();
             }
-            SoundEffectManager.Instance.PlaySoundEffect(4, 1, 0.5f);
+            SoundEffectManager.Instance.PlaySoundEffect((int)SoundEffectEnums.SOUND.UI, 1, 0.5f);
         }
     }
     IEnumerator ActiveRattingDialog()
@@ -160,7 +160,7 @@ public class ResultUIInGameController : MonoBehaviour
     private void ActiveOverDialog()
     {
         FBManager.Instance.LogLoseLevel();
-        SoundEffectManager.Instance.PlaySoundEffect(4, 2, 0.5f);
+        SoundEffectManager.Instance.PlaySoundEffect((int)SoundEffectEnums.SOUND.UI, 2, 0.5f);
         if (gameOverDialog != null)
         {
             gameOverDialog.SetActive(true);

@@ -12,7 +12,7 @@ public class SceneTransporter : MonoBehaviour
 
     public void GoToGame()
     {
-        SceneManager.LoadScene("GAME");
+        SceneManager.LoadScene(SCENE.GAME.ToString());
         Time.timeScale = 1;
     }
     public void GoToSelectStage()
