@@ -8,11 +8,11 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test for each job of shared/JOBS.md, numbered as there.</summary>
+/// <summary>One test for each of the game's jobs, played through the example's scenes.</summary>
 public class JobTests
 {
     [Fact]
-    public void Job01_SavedProgress()
+    public void SavedProgress()
     {
         string file = Path.GetTempFileName();
         File.WriteAllText(file, "{\"stale\":\"x\"}");
@@ -50,7 +50,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_LevelMap()
+    public void LevelMap()
     {
         Play.Start();
         Play.Player.levelUnlocked = 2;
@@ -72,7 +72,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03_StartingLevel()
+    public void StartingLevel()
     {
         Play.Level(1, p => p.coin = 7);
         Assert.Equal(2, GameMatchManager.Instance.idCharacterTypeActive);
@@ -87,7 +87,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04_Moving()
+    public void Moving()
     {
         Play.Level(5);
         Play.Do("press JoyStick 50", "wait 0.1");
@@ -107,7 +107,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_Jumping()
+    public void Jumping()
     {
         Play.Level(5);
         Play.Do("Controller Jumping", "Controller Jumping", "Controller Jumping", "wait 0.1");
@@ -121,7 +121,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_Skills()
+    public void Skills()
     {
         Play.Level(1);
         Play.Do("wait 2.6");
@@ -141,7 +141,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07_SwappingHeroes()
+    public void SwappingHeroes()
     {
         Play.Level(3);
         Play.Do("wait 2.6");
@@ -164,7 +164,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08_KeysAndGems()
+    public void KeysAndGems()
     {
         Play.Level(5, p => p.coin = 7);
         Play.Do("Match BonusKey 1", "Hud DisplayGemValueCollected 5");
@@ -178,7 +178,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_GameOver()
+    public void GameOver()
     {
         Play.Level(5);
         PlayerBaseManager.Instance.tempInfo.coinCollected = 4;
@@ -203,7 +203,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_Revive()
+    public void Revive()
     {
         Play.Level(5, p => p.coin = 60);
         Play.Do("press JoyStick 50", "wait 0.5", "release JoyStick");
@@ -230,7 +230,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_Winning()
+    public void Winning()
     {
         Play.Level(0);
         PlayerBaseManager.Instance.tempInfo.coinCollected = 4;
@@ -259,7 +259,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_NextLevelReplayAndHome()
+    public void NextLevelReplayAndHome()
     {
         Play.Level(0);
         PlayerBaseManager.Instance.tempInfo.coinCollected = 5;
@@ -285,7 +285,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_Tutorials()
+    public void Tutorials()
     {
         Play.Level(0);
         Play.Do("wait 1");
@@ -324,7 +324,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_Shop()
+    public void Shop()
     {
         Play.Start();
         Play.Do("Data GoToTargetScene", "wait 0.1", "Data ShowUINonScaleTime Shop", "wait 0.1");
@@ -366,7 +366,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_Sound()
+    public void Sound()
     {
         Play.Start();
         Play.Do("wait 0.1");
@@ -390,7 +390,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job16_MenusAndNavigation()
+    public void MenusAndNavigation()
     {
         Play.Start();
         Play.Do("Data ShowUINonScaleTime ClearDataDialog", "wait 0.1");
@@ -425,7 +425,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job17_Ads()
+    public void Ads()
     {
         Play.Start();
         Play.Do("wait 0.1");
@@ -441,7 +441,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job18_Analytics()
+    public void Analytics()
     {
         Play.Start();
         Play.Do("wait 0.1");
@@ -460,7 +460,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job19_CameraAndBackground()
+    public void CameraAndBackground()
     {
         Play.Level(5);
         var camera = Camera.main;
@@ -485,7 +485,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job20_ButtonFeedback()
+    public void ButtonFeedback()
     {
         Play.Start();
         Play.Do("wait 0.1", "BtnPlay PressDown 0.1");
@@ -502,7 +502,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job21_TerrainHelpers()
+    public void TerrainHelpers()
     {
         var numbers = new List<int> { 3, 1, 2 };
         numbers.Sort(new Ferr.LambdaComparer<int>((a, b) => b - a));
